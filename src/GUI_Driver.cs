@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -250,8 +251,8 @@ public class GUI_Driver : MonoBehaviour
             Application.Quit();
         }
 
-        // R only reaches SetSceneMode in Play mode. "R" changes no mode there, so SetGuiMode does
-        // nothing unless UI_Mode has changed.
+        // R only reaches SetSceneMode in Play mode, where "R" restarts the scene named
+        // RestartScene.
         if (Input.GetKeyUp(KeyCode.R) && UI_Mode == SceneModes.Play)
         {
             SetSceneMode("R");
@@ -432,11 +433,11 @@ public class GUI_Driver : MonoBehaviour
     {
         switch (Mode.ToUpper())
         {
-            case "I": break;
-            case "O": break;
+            case "I": UI_Mode = SceneModes.Introduction; break;
+            case "O": UI_Mode = SceneModes.Options; break;
             case "P": UI_Mode = SceneModes.Play; break;
-            case "R": break;
-            case "S": break;
+            case "R": SceneManager.LoadScene(RestartScene); break;
+            case "S": UI_Mode = SceneModes.Summary; break;
             case "X": Application.Quit(); break;
         }
 
@@ -498,9 +499,11 @@ public class GUI_Driver : MonoBehaviour
     {
         if (Enabled == true)
         {
+            Paused = false;
         }
         else
         {
+            Paused = true;
         }
     }
 

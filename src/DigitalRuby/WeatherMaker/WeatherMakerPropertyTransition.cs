@@ -6,6 +6,50 @@ using UnityEngine;
 namespace DigitalRuby.WeatherMaker
 {
     /// <summary>
+    /// Transitions one float field of a target object from StartValue to EndValue.
+    /// </summary>
+    [Serializable]
+    public class WeatherMakerPropertyTransition
+    {
+        /// <summary>
+        /// Object that holds the field, e.g. a component
+        /// </summary>
+        [SerializeField]
+        [Tooltip("Target object")]
+        public UnityEngine.Object Target;
+
+        /// <summary>
+        /// Name of the float field on Target
+        /// </summary>
+        [SerializeField]
+        [Tooltip("Field name")]
+        public string FieldName;
+
+        /// <summary>
+        /// Value at 0 percent
+        /// </summary>
+        [SerializeField]
+        [Tooltip("Start value")]
+        public float StartValue;
+
+        /// <summary>
+        /// Value at 100 percent
+        /// </summary>
+        [SerializeField]
+        [Tooltip("End value")]
+        public float EndValue;
+
+        /// <summary>
+        /// Set the field to the value at the elapsed percent
+        /// </summary>
+        /// <param name="elapsedPercent">Elapsed percent, between 0 and 1</param>
+        public void Update(float elapsedPercent)
+        {
+            Target.GetType().GetField(FieldName).SetValue(Target, Mathf.Lerp(StartValue, EndValue, elapsedPercent));
+        }
+    }
+
+    /// <summary>
     /// Serializable so Unity stores Title and Transitions with the component or asset that holds
     /// the group.
     /// </summary>
