@@ -300,7 +300,7 @@ public class GUI_Driver : MonoBehaviour
                 }
                 else
                 {
-                    TextObjects.TXT_TMR.text = string.Format("PAUSED :Time");
+                    TextObjects.TXT_TMR.text = "PAUSED :Time";
                 }
             }
 
@@ -327,7 +327,7 @@ public class GUI_Driver : MonoBehaviour
             ColorRange = Mathf.Clamp(FireRange, MinRange, MaxRange);
             // Near means a high gradient position. For example, with MinRange 0 and MaxRange 100,
             // a distance of 25 samples at 0.75 of the texture width. MaxRange must be non-zero.
-            TextObjects.TXT_POS.color = GetColorGardient(1f - Mathf.Clamp(ColorRange / MaxRange, 0.0f, 1.0f));
+            TextObjects.TXT_POS.color = GetColorGradient(1f - Mathf.Clamp(ColorRange / MaxRange, 0.0f, 1.0f));
         }
     }
 
@@ -536,11 +536,11 @@ public class GUI_Driver : MonoBehaviour
 
 
     /// <summary>
-    /// Sets the color gradient.
+    /// Gets the color at Value along the ColorGradient texture.
     /// </summary>
-    /// <returns>The color gardient.</returns>
+    /// <returns>The gradient color, fully opaque.</returns>
     /// <param name="Value">Value ranging from 1.0 to 0.0.</param>
-    private Color GetColorGardient(float Value)
+    private Color GetColorGradient(float Value)
     {
         float x = 0.0f;
         float y = 0.0f;
