@@ -49,11 +49,11 @@ public class Ship : MonoBehaviour
     void FixedUpdate()
     {
         //Gets vector for keyboard input
-        float V = Input.GetAxis("Lateral");
+        float Yaw = Input.GetAxis("Lateral");
         // Lateral, Vertical and Horizontal must exist in the Input Manager, or GetAxis throws;
         // values run from -1 to 1, so each torque stays within Force.
-        float Y = Input.GetAxis("Vertical");
-        float P = Input.GetAxis("Horizontal");
+        float Pitch = Input.GetAxis("Vertical");
+        float Roll = Input.GetAxis("Horizontal");
 
         // Reset every step so the centre of mass follows COM; COM must be a direct child for
         // localPosition to be in ship space.
@@ -73,29 +73,29 @@ public class Ship : MonoBehaviour
         //Rotation
         if (InvertY)
         {
-            rb.AddRelativeTorque(Vector3.down * Force * V);
+            rb.AddRelativeTorque(Vector3.down * Force * Yaw);
         }
         else
         {
-            rb.AddRelativeTorque(Vector3.up * Force * V);
+            rb.AddRelativeTorque(Vector3.up * Force * Yaw);
         }
 
         if (InvertP)
         {
-            rb.AddRelativeTorque(Vector3.left * Force * Y);
+            rb.AddRelativeTorque(Vector3.left * Force * Pitch);
         }
         else
         {
-            rb.AddRelativeTorque(Vector3.right * Force * Y);
+            rb.AddRelativeTorque(Vector3.right * Force * Pitch);
         }
 
         if (InvertR)
         {
-            rb.AddRelativeTorque(Vector3.forward * Force * P);
+            rb.AddRelativeTorque(Vector3.forward * Force * Roll);
         }
         else
         {
-            rb.AddRelativeTorque(Vector3.back * Force * P);
+            rb.AddRelativeTorque(Vector3.back * Force * Roll);
         }
 
         TorqueY = rb.angularVelocity.y;
@@ -103,7 +103,7 @@ public class Ship : MonoBehaviour
         TorqueP = rb.angularVelocity.z;
         TorqueR = rb.angularVelocity.x;
 
-        RotationY = getTilt(transform);
+        RotationY = getHeading(transform);
         RotationP = getPan(transform);
         RotationR = getRoll(transform);
 
@@ -135,7 +135,7 @@ public class Ship : MonoBehaviour
         return t.localEulerAngles.x;  // return the x euler angle
     }
 
-    float getTilt(Transform originalTransform)
+    float getHeading(Transform originalTransform)
     {
         GameObject parent = new GameObject();         // create a gameobject
         Transform t = parent.transform;               // get its transform
