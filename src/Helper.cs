@@ -95,7 +95,7 @@ public static class Helper
         // clamp.
         do
         {
-            if (Angle < -0) { Angle += 360; };
+            if (Angle < 0) { Angle += 360; };
             if (Angle >= 360) { Angle -= 360; };
         } while ((Angle < 0) || (Angle >= 360));
 
